@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SeaPort
+{
+    public partial class App : Application
+    {
+    }
+}
