@@ -188,8 +188,7 @@ namespace SeaPort
             parentWindow.AmountLiquidCrane = amountLiquidCrane;
             parentWindow.AmountContainerCrane = amountContainerCrane;
             // The settings are pushed to the main window before Close. Close raises Window_Closed,
-            // which shuts the application down, so the following Show does not keep the program
-            // running.
+            // which shows the main window again, so the following Show has no further effect.
             Close();
             parentWindow.Show();
         }
@@ -197,9 +196,9 @@ namespace SeaPort
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // Closing this window, whether through the button or the title bar, ends the whole
-            // application.
-            System.Windows.Application.Current.Shutdown();
+            // Closing this window, whether through the button or the title bar, returns to the
+            // main window.
+            parentWindow.Show();
         }
 
 

@@ -78,7 +78,7 @@ namespace SeaPort
             parentWindow.Show();
         }
 
-        private void Window_Closed(object sender, RoutedEventArgs e)
+        private void Window_Closed(object sender, EventArgs e)
         {
             parentWindow.Show();
         }
