@@ -54,6 +54,7 @@ namespace SeaPort
 
         //Флаг перерыва
         bool WaitingFlag;
+        int TickingFlag = 0;
         bool EndFlag = true;
 
         //ФЛаги делегатов
@@ -138,10 +139,10 @@ namespace SeaPort
         //Таймер
         private void timer_Elapsed(object sender, EventArgs e)
         {
-            // Turning off AutoReset for the length of a tick keeps System.Timers.Timer from
-            // raising another Elapsed on a pool thread while this tick still waits on the UI; it
-            // is turned back on at the end, but only while the month is not over.
-            timer.AutoReset = false;
+            // System.Timers.Timer raises Elapsed on a pool thread even while the previous tick still
+            // waits on the UI, so such a tick returns at once. The flag is cleared at the end, but
+            // only while the month is not over.
+            if (System.Threading.Interlocked.Exchange(ref TickingFlag, 1) == 1) return;
             //Проверка на конец моделирования
             if (currentday != 31)
             {
@@ -239,15 +240,14 @@ namespace SeaPort
                     }
                 }
 
-                timer.AutoReset = true;
+                System.Threading.Interlocked.Exchange(ref TickingFlag, 0);
             }
             else
             {
                 timer.Stop();
 
                 // Integer division averages the per-hour shortage sums over 30 days and drops the
-                // remainder. Because crane count is subtracted every hour, the sum is often
-                // negative.
+                // remainder.
                 OverContainerQueue = OverContainerQueue / 30;
                 OverFlowQueue = OverFlowQueue / 30;
                 OverLiquidQueue = OverLiquidQueue / 30;
@@ -275,9 +275,14 @@ namespace SeaPort
                     }
                 }
                 Result.Append(System.Environment.NewLine);
-                // This is the number of unloaded ships divided by 30, truncated; it is not
-                // measured from queue sizes.
-                Result.Append("Средняя длина очереди: " + (UnloadedCounter / 30));
+                // Each hour a ship waits beyond the crane count adds 1 to its DelayTime, so the sum
+                // over all ships divided by the 720 hours of the month is the average queue length.
+                int queuehours = 0;
+                for (int i = 0; i < schedule.Count; i++)
+                {
+                    queuehours = queuehours + schedule[i].DelayTime;
+                }
+                Result.Append("Средняя длина очереди: " + (queuehours / (30.0 * 24)).ToString("0.##"));
                 Result.Append(System.Environment.NewLine);
                 Result.Append("Средняя время ожидания в очереди: ");
                 int delaytimes = 0;
@@ -365,8 +370,7 @@ namespace SeaPort
             if (ContainerQueue.Count != 0)
             {
                 // With more ships than cranes, counte counts ships being unloaded this hour, and
-                // counte minus crane count is added to the shortage sum. When every crane is busy
-                // this adds zero.
+                // the ships waiting beyond the crane count are added to the shortage sum.
                 if (ContainerQueue.Count > amountContainerCrane)
                 {
 
@@ -391,7 +395,7 @@ namespace SeaPort
                     {
                         ContainerQueue[i].DelayTime = ContainerQueue[i].DelayTime + 1;
                     }
-                    OverContainerQueue = OverContainerQueue + counte - amountContainerCrane;
+                    OverContainerQueue = OverContainerQueue + ContainerQueue.Count - amountContainerCrane;
                 }
                 else
                 {
@@ -481,7 +485,7 @@ namespace SeaPort
                     {
                         FlowQueue[i].DelayTime = FlowQueue[i].DelayTime + 1;
                     }
-                    OverFlowQueue = OverFlowQueue + counte - amountFlowCrane;
+                    OverFlowQueue = OverFlowQueue + FlowQueue.Count - amountFlowCrane;
                 }
                 else
                 {
@@ -561,7 +565,7 @@ namespace SeaPort
                     {
                         LiquidQueue[i].DelayTime = LiquidQueue[i].DelayTime + 1;
                     }
-                    OverLiquidQueue = OverLiquidQueue + counte - amountLiquidCrane;
+                    OverLiquidQueue = OverLiquidQueue + LiquidQueue.Count - amountLiquidCrane;
                 }
                 else
                 {

@@ -18,8 +18,8 @@ namespace SeaPort
                     parentWindow = ParentWindow;
                     InitializeComponent();
                     textBox.Clear();
-                    // Numbers below 10 get three spaces and larger ones get one, so the columns
-                    // line up in the monospaced font.
+                    // Numbers below 10 get two spaces and larger ones get one, so each column is
+                    // three characters wide and the columns line up in the monospaced font.
                     int counter = 1; //ему нельзя быть 0
                     for (int i = 0; i < 6; i++)
                     {
@@ -28,7 +28,7 @@ namespace SeaPort
                             if (counter < 10)
                             {
                                 textBox.AppendText(counter.ToString());
-                                textBox.AppendText("   ");
+                                textBox.AppendText("  ");
                                 counter++;
                             }
                             else
