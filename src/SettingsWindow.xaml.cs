@@ -13,7 +13,7 @@ namespace SeaPort
         public int amountContainerCrane;
         public int amountLiquidCrane;
         public int amountFlowCrane;
-        public int ModilationStep=2;
+        public int ModulationStep=2;
         private List<Ship> schedule;
         private MainWindow parentWindow;
         private Random rnd = new Random();
@@ -179,11 +179,11 @@ namespace SeaPort
         {
             // The values come from the XAML combo boxes. The step is in hours (1, 2, 3, 4, 6, 12
             // or 24), and each crane count is 1 to 5.
-            ModilationStep = Convert.ToInt32(comboBox.SelectedValue.ToString());
+            ModulationStep = Convert.ToInt32(comboBox.SelectedValue.ToString());
             amountFlowCrane = Convert.ToInt32(amountFlow.SelectedValue.ToString());
             amountLiquidCrane = Convert.ToInt32(amountLiq.SelectedValue.ToString());
             amountContainerCrane = Convert.ToInt32(amountConte.SelectedValue.ToString());
-            parentWindow.ModulationStep = ModilationStep;
+            parentWindow.ModulationStep = ModulationStep;
             parentWindow.AmountFlowCrane = amountFlowCrane;
             parentWindow.AmountLiquidCrane = amountLiquidCrane;
             parentWindow.AmountContainerCrane = amountContainerCrane;
@@ -245,12 +245,12 @@ namespace SeaPort
                         // line.
                         for (int i = 0; i < 30; i++)
                         {
-                            string splitted = reader.ReadLine();
+                            string line = reader.ReadLine();
                             // The match is exact and case-sensitive. Sunny becomes 1, Windy 2 and
                             // Storm 3.
-                            if (splitted == "Sunny") buff[i] = 1;
-                            if (splitted == "Windy") buff[i] = 2;
-                            if (splitted == "Storm") buff[i] = 3;
+                            if (line == "Sunny") buff[i] = 1;
+                            if (line == "Windy") buff[i] = 2;
+                            if (line == "Storm") buff[i] = 3;
                             if (buff[i] == 0)
                             {
                                 throw new ArgumentException();

@@ -48,9 +48,9 @@ namespace SeaPort
         double contUnload = 0;
         double flowUnload = 0;
         double liquidUnload = 0;
-        double PrecioncontUnload = 5;
-        double PrecionflowUnload = 10;
-        double PrecionliquidUnload = 10;
+        double FullContUnload = 5;
+        double FullFlowUnload = 10;
+        double FullLiquidUnload = 10;
 
         //Флаг перерыва
         bool WaitingFlag;
@@ -622,19 +622,19 @@ namespace SeaPort
             switch (weather[currentday-1])
             {
                 case 1:
-                    contUnload = PrecioncontUnload;
-                    flowUnload = PrecionflowUnload;
-                    liquidUnload = PrecionliquidUnload;
+                    contUnload = FullContUnload;
+                    flowUnload = FullFlowUnload;
+                    liquidUnload = FullLiquidUnload;
                     break;
                 case 2:
-                    contUnload = PrecioncontUnload * 0.7;
-                    flowUnload = PrecionflowUnload * 0.5;
-                    liquidUnload = PrecionliquidUnload;
+                    contUnload = FullContUnload * 0.7;
+                    flowUnload = FullFlowUnload * 0.5;
+                    liquidUnload = FullLiquidUnload;
                     break;
                 case 3:
                     contUnload = 0;
                     flowUnload = 0;
-                    liquidUnload = PrecionliquidUnload;
+                    liquidUnload = FullLiquidUnload;
                     break;
             }
         }
