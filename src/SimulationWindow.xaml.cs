@@ -66,7 +66,7 @@ namespace SeaPort
         ImageHandlingShipDelegate ihsd = null;
         RemoveContainerShipImageDelegate rcsid = null;
         RemoveFlowShipImageDelegate rfscid = null;
-        RemoveContainerShipImageDelegate rlscid = null;
+        RemoveLiquidShipImageDelegate rlscid = null;
 
         //Списки картинок кранов и кораблей
         List<System.Windows.Controls.Image> ContainerShipImageList = new List<Image>();
@@ -116,7 +116,7 @@ namespace SeaPort
             ihsd = new ImageHandlingShipDelegate(ImageHandlingShip);
             rcsid = new RemoveContainerShipImageDelegate(RemoveContainerShipImage);
             rfscid = new RemoveFlowShipImageDelegate(RemoveFlowShipImage);
-            rlscid = new RemoveContainerShipImageDelegate(RemoveLiquidShipImage);
+            rlscid = new RemoveLiquidShipImageDelegate(RemoveLiquidShipImage);
 
             InitializeComponent();
 
