@@ -87,8 +87,7 @@ namespace SeaPort
             ResSchedule = new List<Ship> { };
             for (int i = 0; i < schedule.Count; i++)
             {
-                Ship newship = schedule[i].DeepClone();
-                ResSchedule.Add(newship);
+                ResSchedule.Add(schedule[i].DeepClone());
             }
 
             this.ModulationStep = ModulationStep;
@@ -699,7 +698,6 @@ namespace SeaPort
             {
                 case 1:
                     System.Windows.Controls.Image ContainerShipImage = new System.Windows.Controls.Image();
-                    ContainerShipImage = new System.Windows.Controls.Image();
                     ContainerShipImage.Margin = new Thickness(205 + 35 * ContainerShipImageList.Count, 60, 0, 0);
                     ContainerShipImage.Source = bs;
                     ContainerShipImage.Height = 30;
@@ -714,7 +712,6 @@ namespace SeaPort
                     break;
                 case 2:
                     System.Windows.Controls.Image LiquidShipImage = new System.Windows.Controls.Image();
-                    LiquidShipImage = new System.Windows.Controls.Image();
                     LiquidShipImage.Margin = new Thickness(205 + 35 * LiquidShipImageList.Count, 290, 0, 0);
                     LiquidShipImage.Source = bs;
                     LiquidShipImage.Height = 30;
@@ -729,7 +726,6 @@ namespace SeaPort
                     break;
                 case 3:
                     System.Windows.Controls.Image FlowShipImage = new System.Windows.Controls.Image();
-                    FlowShipImage = new System.Windows.Controls.Image();
                     FlowShipImage.Margin = new Thickness(205 + 35 * FlowShipImageList.Count, 220, 0, 0);
                     FlowShipImage.Source = bs;
                     FlowShipImage.Height = 30;
